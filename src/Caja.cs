@@ -22,6 +22,7 @@ namespace Dalrazo.Sga.CambioUbicacion
         {
             this.codigo = codigo;
             this.gaart_cod = gaart_cod;
+            this.gvpalletip_cod = gvpalletip_cod;
             this.gaalmnom_act = gaalmnom_act;
             this.gaubic_act = gaubic_act;
             this.lote = lote;

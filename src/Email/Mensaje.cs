@@ -91,7 +91,7 @@ namespace Dalrazo.Sga.CambioUbicacion.Email
         /// servidor de protocolo SMTP alojado en el host localhost. Existe la posibilidad
         /// de que falle al no disponer de un programa MTA ejecutandose en el host <c>localhost</c>.
         /// </summary>
-        public Mensaje() : this(null, null, null, Int32.MinValue) { }
+        public Mensaje() : this(null, null, "localhost", 25) { }
 
         /// <summary>
         /// Crea una nueva instancia de <see cref="Mensaje {"/> para ser enviado a traves de un
@@ -150,9 +150,7 @@ namespace Dalrazo.Sga.CambioUbicacion.Email
                 credencialesEnvio = new NetworkCredential(p_usuario, p_password);
             }
 
-            // The parameterless constructor passes a null host and Int32.MinValue as port; these
-            // values are stored as given and only reach SmtpClient in Enviar, where they will fail
-            // there rather than here.
+            // Host and port are stored as given and only reach SmtpClient in Enviar.
             host = p_host;
             puerto = p_puerto;
             ssl = v_ssl;

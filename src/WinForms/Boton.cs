@@ -11,7 +11,7 @@ using Dalrazo.Sga.CambioUbicacion.WinForms.Efectos;
 
 #endregion
 
-namespace Dalrazo.Sga.CambioUbicacion.WinForms
+namespace Dalrazo.Windows.Forms
 {
 	#region Boton
 

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 #endregion
 
-namespace Dalrazo.Sga.CambioUbicacion.WinForms
+namespace Dalrazo.Windows.Forms
 {
 	/// <summary>
 	/// Clase CuadroTexto.

@@ -1,0 +1,2 @@
+using Xunit;
+public class PruebaHumo { [Fact] public void Uno() { Assert.True(true); } }
