@@ -12,6 +12,7 @@ using Dalrazo.Rf;
 using Dalrazo.Rf.Componentes;
 using Dalrazo.Rf.Componentes.WinForms;
 using Dalrazo.Rf.Lov;
+using Dalrazo.Sga.CambioUbicacion.WinForms;
 
 namespace Dalrazo.Sga.CambioUbicacion {
 	[ParametrosNecesarios(
@@ -61,8 +62,8 @@ namespace Dalrazo.Sga.CambioUbicacion {
 		private TableLayoutPanel tableLayoutPanel2;
 		private Dalrazo.Windows.Forms.Boton botonMover;
 		private Dalrazo.Windows.Forms.Prompts prompts;
-		private CuadroTextoEANUC txtIdCaja;
-		private CuadroTextoEANUC txtUbicacionAConfirmar;
+		private TextBoxGS1_128 txtIdCaja;
+		private TextBoxGS1_128 txtUbicacionAConfirmar;
 		private TableLayoutPanel tableLayoutPanel3;
 		private Label label7;
 		private Label etiquetaAlmacen;
@@ -597,8 +598,8 @@ namespace Dalrazo.Sga.CambioUbicacion {
 			this.panel1 = new Dalrazo.Windows.Forms.Marco();
 			this.flowLayoutPanel1 = new FlowLayoutPanel();
 			this.tableLayoutPanel1 = new TableLayoutPanel();
-			this.txtIdCaja = new CuadroTextoEANUC(this.components);
-			this.txtUbicacionAConfirmar = new CuadroTextoEANUC(this.components);
+			this.txtIdCaja = new TextBoxGS1_128(this.components);
+			this.txtUbicacionAConfirmar = new TextBoxGS1_128(this.components);
 			this.label6 = new Label();
 			this.label1 = new Label();
 			this.label5 = new Label();

@@ -1,2 +1,0 @@
-using Xunit;
-public class PruebaHumo { [Fact] public void Uno() { Assert.True(true); } }
