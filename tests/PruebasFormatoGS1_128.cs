@@ -9,17 +9,22 @@ public class PruebasFormatoGS1_128
     const string GS = "\u001d";
     // 00 y 17 fijos; 10 variable cerrado por GS; 37 variable hasta el final.
     const string Etiqueta = "00123456789012345675" + "17250131" + "10LOTE1" + GS + "3712";
+    // Los mismos campos: 10 y 37 variables, cada uno cerrado por GS, y luego 00 y 17 fijos.
+    const string EtiquetaVariablesPrimero = "10LOTE1" + GS + "3712" + GS + "00123456789012345675" + "17250131";
 
     [Theory]
     [InlineData("")]
     [InlineData(GS)]
     public void LeeCamposFijosYVariables_ConYSinFNC1(string p_prefijo)
     {
-        var l_campos = FormatoGS1_128.ObtenerIdentificadores(p_prefijo + Etiqueta)
-            .ToDictionary(p => p.Clave, p => p.Valor);
-        Assert.Equal(new Dictionary<string, object> {
-            { "00", "123456789012345675" }, { "17", new DateTime(2025, 1, 31) },
-            { "10", "LOTE1" }, { "37", 12 } }, l_campos);
+        foreach (string l_etiqueta in new[] { Etiqueta, EtiquetaVariablesPrimero })
+        {
+            var l_campos = FormatoGS1_128.ObtenerIdentificadores(p_prefijo + l_etiqueta)
+                .ToDictionary(p => p.Clave, p => p.Valor);
+            Assert.Equal(new Dictionary<string, object> {
+                { "00", "123456789012345675" }, { "17", new DateTime(2025, 1, 31) },
+                { "10", "LOTE1" }, { "37", 12 } }, l_campos);
+        }
     }
 
     [Theory]

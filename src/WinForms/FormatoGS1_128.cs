@@ -143,10 +143,11 @@ namespace Dalrazo.Sga.CambioUbicacion.WinForms
             // the last field run to the end of the label. Backtracking picks the split that
             // consumes the whole string. Example: "\x1d0112345678901234" + "10ABC" + "\x1d" +
             // "17250131" gives IA01, IA10 = "ABC" and IA17. The optional leading \x1d is the FNC1
-            // character some scanners emit.
+            // character some scanners emit. A variable field's "." becomes [^\x1d], so its data
+            // never runs over a separator into the next field.
             string l_regla_gs1_128 = string.Format(@"^\x1d?({0})+$", string.Join("|", l_identificadoresDeLongitudFija.Select(p_descriptor => string.Format(@"({0}(?<IA{0}>{1}))", p_descriptor.IA, p_descriptor.Regla))
-                .Concat(l_identificadoresDeLongitudVariable.Select(p_descriptor => string.Format(@"({0}(?<IA{0}>{1})\x1d)", p_descriptor.IA, p_descriptor.Regla)))
-                .Concat(l_identificadoresDeLongitudVariable.Select(p_descriptor => string.Format(@"({0}(?<IA{0}>{1}))", p_descriptor.IA, p_descriptor.Regla)))));
+                .Concat(l_identificadoresDeLongitudVariable.Select(p_descriptor => string.Format(@"({0}(?<IA{0}>{1})\x1d)", p_descriptor.IA, p_descriptor.Regla.Replace(".", @"[^\x1d]"))))
+                .Concat(l_identificadoresDeLongitudVariable.Select(p_descriptor => string.Format(@"({0}(?<IA{0}>{1}))", p_descriptor.IA, p_descriptor.Regla.Replace(".", @"[^\x1d]"))))));
 
             // Both variable forms reuse the same group name IAnn. .NET merges captures of
             // same-named groups, so a field is found under one name whichever form matched.
