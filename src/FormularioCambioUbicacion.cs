@@ -310,9 +310,9 @@ namespace Dalrazo.Sga.CambioUbicacion {
 
 			string codigoUbicacion;
 
-			// An ambiguous code is settled by asking the operator. Any type other than UBIC or
-			// CAJA reaches the NotSupportedException below, including CAJA_UBIC when the dialog is
-			// not accepted.
+			// An ambiguous code is settled by asking the operator; closing the dialog without a
+			// choice leaves without moving. Any other type than UBIC or CAJA reaches the
+			// NotSupportedException below.
 			if (codigoTipoDato == "CAJA_UBIC") {
 				bool ubi;
 
@@ -321,6 +321,8 @@ namespace Dalrazo.Sga.CambioUbicacion {
 						codigoTipoDato = "UBIC";
 					else
 						codigoTipoDato = "CAJA";
+				else
+					return;
 			}
 
 			if (string.IsNullOrEmpty(codigoTipoDato)) {

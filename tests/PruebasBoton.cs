@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 using Dalrazo.Windows.Forms;
 using Xunit;
@@ -16,6 +17,19 @@ public class PruebasBoton
             l_boton.PerformClick();
             Assert.Equal(DialogResult.OK, l_ventana.Formulario.DialogResult);
             Assert.Equal(1, l_clics);
+        }
+    }
+
+    [Fact]
+    public void SoloConImagen_LaDibujaEnElCentro()
+    {
+        using (var l_imagen = new Bitmap(10, 10))
+        using (var l_boton = new Boton { Imagen = l_imagen, Size = new Size(60, 30) })
+        using (var l_dibujo = new Bitmap(60, 30))
+        {
+            using (var l_g = Graphics.FromImage(l_imagen)) l_g.Clear(Color.Magenta);
+            l_boton.DrawToBitmap(l_dibujo, new Rectangle(0, 0, 60, 30));
+            Assert.Equal(Color.Magenta.ToArgb(), l_dibujo.GetPixel(30, 15).ToArgb());
         }
     }
 

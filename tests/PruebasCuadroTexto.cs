@@ -1,3 +1,5 @@
+using System.Reflection;
+using System.Windows.Forms;
 using Dalrazo.Windows.Forms;
 using Xunit;
 
@@ -43,5 +45,29 @@ public class PruebasCuadroTexto
             Assert.False(l_siguiente.Focused);
             Assert.Equal(0, l_validado);
         }
+    }
+
+    [Fact]
+    public void Validar_SaltaConEnter_UnaVezPorEntrada()
+    {
+        var l_cuadro = new CuadroTexto();
+        int l_validar = 0;
+#pragma warning disable 618
+        l_cuadro.Validar += (s, e) => l_validar++;
+#pragma warning restore 618
+        using (new Ventana(l_cuadro))
+        {
+            l_cuadro.Focus();
+            foreach (char l_caracter in "A1\r\r\rB\r")
+                Teclear(l_cuadro, l_caracter);
+            Assert.Equal(2, l_validar);
+        }
+    }
+
+    static void Teclear(CuadroTexto p_cuadro, char p_caracter)
+    {
+        // WM_CHAR, as the keyboard sends it.
+        typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance)
+            .Invoke(p_cuadro, new object[] { Message.Create(p_cuadro.Handle, 0x102, (System.IntPtr)p_caracter, System.IntPtr.Zero) });
     }
 }

@@ -92,8 +92,12 @@ public class PruebasEfectos
                 Assert.Equal(Color.FromArgb(12, 255, 0, 0), l_sombra.GetPixel(0, 0));
                 Assert.Equal(48, l_sombra.GetPixel(1, 1).A);
                 Assert.Equal(100, l_sombra.GetPixel(3, 3).A);
+                Assert.Equal(Color.FromArgb(12, 255, 0, 0), l_sombra.GetPixel(6, 6));
                 Assert.Equal(0, l_sombra.GetPixel(7, 7).A);
             }
+            // Incremento 255 / (225 / 30) = 36: la suma se queda en el máximo, sin dar la vuelta.
+            using (var l_sombra = EfectosImagen.CrearSombra(l_imagen, 2, 30, 225, Color.Red))
+                Assert.Equal(225, l_sombra.GetPixel(3, 3).A);
         }
     }
 

@@ -36,6 +36,12 @@ public class PruebasFormatoGS1_128
     }
 
     [Fact]
+    public void FechaConDiaCero_EsElUltimoDiaDelMes()
+    {
+        Assert.Equal(new DateTime(2024, 2, 29), FormatoGS1_128.ObtenerIdentificadores("17240200").ObtenerValor("17"));
+    }
+
+    [Fact]
     public void Utilidades_BuscanPorClave_YSinClaveDanVacio()
     {
         var l_ids = FormatoGS1_128.ObtenerIdentificadores(Etiqueta);

@@ -270,6 +270,18 @@ public class PruebasFormularioCambioUbicacion : IDisposable
         Assert.Equal(new[] { "ALM1", p_destino }, DondeEsta(Pale1));
     }
 
+    [Fact]
+    public void CodigoDeUbicacionYPaleSinElegirNoMueve()
+    {
+        Abrir();
+        Leer("txtIdCaja", "00" + Pale1);
+        Pulsar("btnConfirmar");
+        Leer("txtUbicacionAConfirmar", "00000000000000000002");
+        Assert.Equal(new[] { "Ubicación o palé" }, Responder(() => Pulsar("botonMover"), Cerrar(DialogResult.Cancel)));
+        Assert.Equal(new[] { "ALM1", "A01" }, DondeEsta(Pale1));
+        Assert.True(Visible("botonMover"));
+    }
+
     [Theory]
     [InlineData(DialogResult.OK, "B01")]
     [InlineData(DialogResult.Cancel, "A01")]

@@ -229,17 +229,19 @@ namespace Dalrazo.Sga.CambioUbicacion.Email
                         throw new InvalidOperationException();
                 }
 
-                // The client is built per send from the fields set in the constructor; it is not
-                // disposed here.
-                var l_cliente = new SmtpClient();
-                l_cliente.Credentials = credencialesEnvio;
-                l_cliente.Port = puerto;
-                l_cliente.Host = host;
-                l_cliente.EnableSsl = ssl;
+                // The client is built per send from the fields set in the constructor, and
+                // disposed with the message.
+                using (var l_cliente = new SmtpClient())
+                {
+                    l_cliente.Credentials = credencialesEnvio;
+                    l_cliente.Port = puerto;
+                    l_cliente.Host = host;
+                    l_cliente.EnableSsl = ssl;
 
-                // Send is synchronous and its exceptions propagate to the caller; the message is
-                // disposed either way.
-                l_cliente.Send(l_mensaje);
+                    // Send is synchronous and its exceptions propagate to the caller; the client
+                    // and the message are disposed either way.
+                    l_cliente.Send(l_mensaje);
+                }
             }
         }
     }

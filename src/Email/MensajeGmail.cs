@@ -141,15 +141,17 @@ namespace Dalrazo.Sga.CambioUbicacion.Email {
                         throw new InvalidOperationException();
                 }
 
-                var l_cliente = new SmtpClient();
-                l_cliente.Credentials = credencialesEnvio;
-                // Port 587 with EnableSsl uses STARTTLS on Gmail's submission port; these three
-                // settings must change together.
-                l_cliente.Port = 587;
-                l_cliente.Host = "smtp.gmail.com";
-                l_cliente.EnableSsl = true;
-                
-                l_cliente.Send(l_mensaje);
+                using (var l_cliente = new SmtpClient())
+                {
+                    l_cliente.Credentials = credencialesEnvio;
+                    // Port 587 with EnableSsl uses STARTTLS on Gmail's submission port; these three
+                    // settings must change together.
+                    l_cliente.Port = 587;
+                    l_cliente.Host = "smtp.gmail.com";
+                    l_cliente.EnableSsl = true;
+
+                    l_cliente.Send(l_mensaje);
+                }
             }
         }
     }

@@ -133,12 +133,19 @@ namespace Dalrazo.Windows.Forms
 		{
 			// The outline is traced one pixel wider and taller than the control because the region
 			// excludes the right and bottom edges of its path.
+			// The path and the region it replaces are released once the new region is set.
 			GraphicsPath path = contorno(0, 0, Size.Width + 1, Size.Height + 1);
 			try
 			{
+				Region anterior = Region;
 				Region = new Region(path);
+				if (anterior != null)
+					anterior.Dispose();
 			}
 			catch (Exception)
+			{
+			}
+			finally
 			{
 				path.Dispose();
 			}
@@ -254,9 +261,10 @@ namespace Dalrazo.Windows.Forms
 			}
 			else if (imagen != null)
 			{
-				// With only an image, the rectangle stays empty, so DrawImage below is given a
-				// zero-size area.
-				imagenRect = Rectangle.Empty;
+				// With only an image, it is centred in the button with the same vertical rule.
+				imagenRect = new Rectangle(
+					Math.Max(0, 2 + (ancho - 4 - imagen.Width) / 2), Math.Max(0, 2 + (alto - 4 - imagen.Height) / 2),
+					imagen.Width, Math.Min(imagen.Height, alto - 4));
 			}
 			else if (!string.IsNullOrEmpty(Text))
 			{
@@ -374,15 +382,18 @@ namespace Dalrazo.Windows.Forms
 			try
 			{
 				path.AddArc(x, y, ancho, alto, 0, 180);
-				Matrix matriz = new Matrix();
-				// After the top half of the ellipse is drawn, the path is moved up by about half
-				// its height so the arc lies against the top edge.
-				matriz.Translate(0, -(float)(alto / 2 + 1));
-				path.Transform(matriz);
+				using (Matrix matriz = new Matrix())
+				{
+					// After the top half of the ellipse is drawn, the path is moved up by about half
+					// its height so the arc lies against the top edge.
+					matriz.Translate(0, -(float)(alto / 2 + 1));
+					path.Transform(matriz);
+				}
 			}
 			catch (Exception)
 			{
 				path.Dispose();
+				throw;
 			}
 			return path;
 		}
@@ -393,13 +404,16 @@ namespace Dalrazo.Windows.Forms
 			try
 			{
 				path.AddArc(x, y, ancho, alto, 180, 180);
-				Matrix matriz = new Matrix();
-				matriz.Translate(0, (float)(alto / 2 + 1));
-				path.Transform(matriz);
+				using (Matrix matriz = new Matrix())
+				{
+					matriz.Translate(0, (float)(alto / 2 + 1));
+					path.Transform(matriz);
+				}
 			}
 			catch (Exception)
 			{
 				path.Dispose();
+				throw;
 			}
 			return path;
 		}

@@ -174,19 +174,12 @@ namespace Dalrazo.Windows.Forms
 				Validar(this, EventArgs.Empty);
 				validado = true;
 			}
-			else
-				validado = false;
 		}
 
 		private void CuadroTexto_TextChanged(object sender, EventArgs e)
 		{
-			if (Modified && !validado && Validar != null)
-			{
-				Validar(this, EventArgs.Empty);
-				validado = true;
-			}
-			else
-				validado = false;
+			// A new input is validated again by the next Enter.
+			validado = false;
 		}
 
 		protected override void OnModifiedChanged(EventArgs e)

@@ -62,16 +62,16 @@ namespace Dalrazo.Sga.CambioUbicacion.WinForms
                 new { IA = "250", Regla = @".{1,30}", Conversor = new Func<string, object>(s => s) },
                 new { IA = "251", Regla = @".{1,30}", Conversor = new Func<string, object>(s => s) },
                 new { IA = "37", Regla = @"[0-9]{1,8}", Conversor = new Func<string, object>(s => int.Parse(s)) },
-                new { IA = "3900", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => int.Parse(s)) },
-                new { IA = "3901", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => int.Parse(s)) },
-                new { IA = "3902", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => int.Parse(s)) },
-                new { IA = "3903", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => int.Parse(s)) },
-                new { IA = "3904", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => int.Parse(s)) },
-                new { IA = "3905", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => int.Parse(s)) },
-                new { IA = "3906", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => int.Parse(s)) },
-                new { IA = "3907", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => int.Parse(s)) },
-                new { IA = "3908", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => int.Parse(s)) },
-                new { IA = "3909", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => int.Parse(s)) },
+                new { IA = "3900", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => long.Parse(s)) },
+                new { IA = "3901", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => long.Parse(s)) },
+                new { IA = "3902", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => long.Parse(s)) },
+                new { IA = "3903", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => long.Parse(s)) },
+                new { IA = "3904", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => long.Parse(s)) },
+                new { IA = "3905", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => long.Parse(s)) },
+                new { IA = "3906", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => long.Parse(s)) },
+                new { IA = "3907", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => long.Parse(s)) },
+                new { IA = "3908", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => long.Parse(s)) },
+                new { IA = "3909", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => long.Parse(s)) },
                 new { IA = "3910", Regla = @"[0-9]{3}[0-9]{1,15}", Conversor = new Func<string, object>(s => s) },
                 new { IA = "3911", Regla = @"[0-9]{3}[0-9]{1,15}", Conversor = new Func<string, object>(s => s) },
                 new { IA = "3912", Regla = @"[0-9]{3}[0-9]{1,15}", Conversor = new Func<string, object>(s => s) },
@@ -82,16 +82,16 @@ namespace Dalrazo.Sga.CambioUbicacion.WinForms
                 new { IA = "3917", Regla = @"[0-9]{3}[0-9]{1,15}", Conversor = new Func<string, object>(s => s) },
                 new { IA = "3918", Regla = @"[0-9]{3}[0-9]{1,15}", Conversor = new Func<string, object>(s => s) },
                 new { IA = "3919", Regla = @"[0-9]{3}[0-9]{1,15}", Conversor = new Func<string, object>(s => s) },
-                new { IA = "3920", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => int.Parse(s)) },
-                new { IA = "3921", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => int.Parse(s)) },
-                new { IA = "3922", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => int.Parse(s)) },
-                new { IA = "3923", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => int.Parse(s)) },
-                new { IA = "3924", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => int.Parse(s)) },
-                new { IA = "3925", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => int.Parse(s)) },
-                new { IA = "3926", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => int.Parse(s)) },
-                new { IA = "3927", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => int.Parse(s)) },
-                new { IA = "3928", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => int.Parse(s)) },
-                new { IA = "3929", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => int.Parse(s)) },
+                new { IA = "3920", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => long.Parse(s)) },
+                new { IA = "3921", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => long.Parse(s)) },
+                new { IA = "3922", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => long.Parse(s)) },
+                new { IA = "3923", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => long.Parse(s)) },
+                new { IA = "3924", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => long.Parse(s)) },
+                new { IA = "3925", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => long.Parse(s)) },
+                new { IA = "3926", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => long.Parse(s)) },
+                new { IA = "3927", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => long.Parse(s)) },
+                new { IA = "3928", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => long.Parse(s)) },
+                new { IA = "3929", Regla = @"[0-9]{1,15}", Conversor = new Func<string, object>(s => long.Parse(s)) },
                 new { IA = "3930", Regla = @"[0-9]{3}[0-9]{1,15}", Conversor = new Func<string, object>(s => s) },
                 new { IA = "3931", Regla = @"[0-9]{3}[0-9]{1,15}", Conversor = new Func<string, object>(s => s) },
                 new { IA = "3932", Regla = @"[0-9]{3}[0-9]{1,15}", Conversor = new Func<string, object>(s => s) },
@@ -199,22 +199,22 @@ namespace Dalrazo.Sga.CambioUbicacion.WinForms
 
         /// <summary>
         /// Reads YYMMDD with the century fixed at 2000. For example, "250131" becomes 2025-01-31. A
-        /// day of 00 or any invalid date makes the DateTime constructor throw, and
-        /// ObtenerIdentificadores turns that into a null result.
+        /// day of 00 is the last day of the month. Any invalid date makes the DateTime constructor
+        /// throw, and ObtenerIdentificadores turns that into a null result.
         /// </summary>
         private static DateTime ConvertirAFecha(string s)
         {
             int l_ano = 2000 + int.Parse(s.Substring(0, 2));
             int l_mes = int.Parse(s.Substring(2, 2));
             int l_dia = int.Parse(s.Substring(4, 2));
-            DateTime l_fecha = new DateTime(l_ano, l_mes, l_dia);
+            DateTime l_fecha = new DateTime(l_ano, l_mes, l_dia == 0 ? DateTime.DaysInMonth(l_ano, l_mes) : l_dia);
             return l_fecha;
         }
     }
 
     /// <summary>
-    /// One parsed field. Clave is the IA and Valor is the converted value: a string, an int or a
-    /// DateTime, depending on the converter.
+    /// One parsed field. Clave is the IA and Valor is the converted value: a string, an int, a long or
+    /// a DateTime, depending on the converter.
     /// </summary>
     [DebuggerDisplay("{Clave}: {Valor}")]
     public class IdentificadorAplicacion

@@ -202,18 +202,22 @@ namespace Dalrazo.Sga.CambioUbicacion.WinForms.Efectos
                             
                             for (Int32 indiceColumnaImagen = 0; indiceColumnaImagen < datosImagen.Width; indiceColumnaImagen++)
                             {
-                                filasTablaSombreada[0][(indiceColumnaImagen * 4)]     = colorSombra.B;
-                                filasTablaSombreada[0][(indiceColumnaImagen * 4) + 1] = colorSombra.G;
-                                filasTablaSombreada[0][(indiceColumnaImagen * 4) + 2] = colorSombra.R;
-
-                                Int32 incrementoAlfa = filaImagenOriginal[indiceColumnaImagen * 4 + 3] / (opacidadMaxima / pasoOpacidad);
+                                // A maximum below the step counts as one step.
+                                Int32 incrementoAlfa = filaImagenOriginal[indiceColumnaImagen * 4 + 3] / Math.Max(1, opacidadMaxima / pasoOpacidad);
 
                                 for (Int32 indiceFila = 0; indiceFila < incrementoTamanyo; indiceFila++)
                                 {
                                     Byte* filaTablaSombreada = filasTablaSombreada[indiceFila];
 
+                                    // Every pixel that takes alpha takes the shadow's colour; the sum is
+                                    // clamped before it is cast, so it never wraps.
                                     for (Int32 indiceColumna = indiceColumnaImagen; indiceColumna < indiceColumnaImagen + incrementoTamanyo; indiceColumna++)
-                                        filaTablaSombreada[(indiceColumna * 4) + 3] = Math.Min((Byte)(filaTablaSombreada[(indiceColumna * 4) + 3] + incrementoAlfa), opacidadMaxima);
+                                    {
+                                        filaTablaSombreada[(indiceColumna * 4)]     = colorSombra.B;
+                                        filaTablaSombreada[(indiceColumna * 4) + 1] = colorSombra.G;
+                                        filaTablaSombreada[(indiceColumna * 4) + 2] = colorSombra.R;
+                                        filaTablaSombreada[(indiceColumna * 4) + 3] = (Byte)Math.Min(filaTablaSombreada[(indiceColumna * 4) + 3] + incrementoAlfa, opacidadMaxima);
+                                    }
                                 }
                             }
                         }
@@ -231,6 +235,7 @@ namespace Dalrazo.Sga.CambioUbicacion.WinForms.Efectos
             catch (Exception)
             {
                 imagenSombreada.Dispose();
+                throw;
             }
 
             return imagenSombreada;
