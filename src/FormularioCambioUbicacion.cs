@@ -562,7 +562,7 @@ namespace Dalrazo.Sga.CambioUbicacion {
 					.ListaDeValores()
 					.Titulo("Seleccione un almacén")
 					.Columna(x => x.Selector(p_almacen => p_almacen.COD).Titulo("Código"))
-					.Columna(x => x.Selector(p_oferta => p_oferta.DESCRIP).Titulo("Nombre").Estilo(EstiloColumna.Ajustar)),
+					.Columna(x => x.Selector(p_almacen => p_almacen.DESCRIP).Titulo("Nombre").Estilo(EstiloColumna.Ajustar)),
 				this.Conector
 			);
 

@@ -253,23 +253,23 @@ namespace Dalrazo.Sga.CambioUbicacion.Bd
         public MethodBuilder Generar(TypeBuilder p_tipo)
         {
             Type[] l_tiposParametros = Parametros.Select(p_parametro => p_parametro.Tipo).ToArray();
-            var l_constructor = p_tipo.DefineMethod(nombre, atributos, Resultado, l_tiposParametros);
+            var l_metodo = p_tipo.DefineMethod(nombre, atributos, Resultado, l_tiposParametros);
 
             // Parameter positions start at 1 because 0 denotes the return value.
             int l_posicionParametro = 1;
 
             foreach (DefinicionParametroMetodo l_parametro in Parametros)
             {
-                l_constructor.DefineParameter(l_posicionParametro, ((l_parametro.DeEntrada ? ParameterAttributes.In : ParameterAttributes.None) | (l_parametro.DeSalida ? ParameterAttributes.Out : ParameterAttributes.None)), l_parametro.Nombre);
+                l_metodo.DefineParameter(l_posicionParametro, ((l_parametro.DeEntrada ? ParameterAttributes.In : ParameterAttributes.None) | (l_parametro.DeSalida ? ParameterAttributes.Out : ParameterAttributes.None)), l_parametro.Nombre);
                 l_posicionParametro++;
             }
 
-            var l_generador = l_constructor.GetILGenerator();
+            var l_generador = l_metodo.GetILGenerator();
             var l_this = Expresion.This(p_tipo);
             var l_sentencia = cuerpo(l_this);
             l_sentencia.Generar(l_generador);
 
-            return l_constructor;
+            return l_metodo;
         }
 
         public MetodoSobrecargado Sobrecarga(MethodInfo p_info)

@@ -123,7 +123,7 @@ namespace Dalrazo.Sga.CambioUbicacion.Email
         /// mensaje.</param>
         /// <param name="p_ssl">Un booleano que indica si el host SMTP des de usar conexiones
         /// encriptadas con SSL en la comunicacion.</param>
-        public Mensaje(string p_usuario, string p_password, string p_host, Int32 p_puerto, bool v_ssl) : this(p_usuario, p_password, p_host, p_puerto, v_ssl, null) { }
+        public Mensaje(string p_usuario, string p_password, string p_host, Int32 p_puerto, bool p_ssl) : this(p_usuario, p_password, p_host, p_puerto, p_ssl, null) { }
 
         /// <summary>
         /// Crea una nueva instancia de <see cref="Mensaje {"/> para ser enviado a traves de un
@@ -141,7 +141,7 @@ namespace Dalrazo.Sga.CambioUbicacion.Email
         /// <param name="p_ssl">Un booleano que indica si el host SMTP des de usar conexiones
         /// encriptadas con SSL en la comunicacion.</param>
         /// <param name="p_dominio">El dominio del credenciales a utilizar para el envio.</param>
-        public Mensaje(string p_usuario, string p_password, string p_host, Int32 p_puerto, bool v_ssl, string p_dominio) {
+        public Mensaje(string p_usuario, string p_password, string p_host, Int32 p_puerto, bool p_ssl, string p_dominio) {
             // A domain is passed only when given; otherwise the two-argument credential is used,
             // so a null domain never reaches NetworkCredential.
             if (p_dominio != null) {
@@ -153,7 +153,7 @@ namespace Dalrazo.Sga.CambioUbicacion.Email
             // Host and port are stored as given and only reach SmtpClient in Enviar.
             host = p_host;
             puerto = p_puerto;
-            ssl = v_ssl;
+            ssl = p_ssl;
             // Notification defaults to failure notices; Prioridad is left at its enum default, so
             // it must map to a case below or Enviar throws.
             Notificacion = NotificacionEntrega.EntregaFallida;

@@ -28,7 +28,7 @@ namespace Dalrazo.Sga.CambioUbicacion.Seguridad
             String hash = ObtenerHash(p_llave, algoritmo);
             Byte[] bytesHash = Encoding.UTF8.GetBytes(hash);
             Byte[] bytesTexto = Encoding.UTF8.GetBytes(p_texto);
-            Byte[] bytesEncriptados = Combinar(bytesTexto, bytesHash, (Byte p_byteHash, Byte p_byteTexto) => (Byte)(p_byteHash ^ p_byteTexto));
+            Byte[] bytesEncriptados = Combinar(bytesTexto, bytesHash, (Byte p_byteTexto, Byte p_byteHash) => (Byte)(p_byteTexto ^ p_byteHash));
             String encriptado = Convert.ToBase64String(bytesEncriptados);
 
             return encriptado;

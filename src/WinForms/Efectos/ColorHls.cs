@@ -89,12 +89,12 @@ namespace Dalrazo.Sga.CambioUbicacion.WinForms.Efectos
             }
             else
             {
-                blue = this.GetColorValue(m1, m2, this.hue + 120.0);
+                red = this.GetColorValue(m1, m2, this.hue + 120.0);
                 green = this.GetColorValue(m1, m2, this.hue);
-                red = this.GetColorValue(m1, m2, this.hue - 120.0);
+                blue = this.GetColorValue(m1, m2, this.hue - 120.0);
             }
 
-            return Color.FromArgb((Int32)(blue * 255), (Int32)(green * 255), (Int32)(red * 255));
+            return Color.FromArgb((Int32)(red * 255), (Int32)(green * 255), (Int32)(blue * 255));
         }
 
         private void RGBToHLS(Color color)
