@@ -18,7 +18,7 @@ namespace Dalrazo.Sga.CambioUbicacion
         private decimal? cantidad1;
         private decimal? cantidad2;
 
-        public Caja(string codigo, string gaart_cod, string gvpalletip_cod, string gaalmnom_act, string gaubic_act, string lote, System.Nullable<decimal> cantidad1, System.Nullable<decimal> cantidad2)
+        public Caja(string codigo, string gaart_cod, string gvpalletip_cod, string gaalmnom_act, string gaubic_act, string lote, decimal? cantidad1, decimal? cantidad2)
         {
             this.codigo = codigo;
             this.gaart_cod = gaart_cod;

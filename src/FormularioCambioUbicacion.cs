@@ -509,15 +509,13 @@ namespace Dalrazo.Sga.CambioUbicacion {
 			// length check is needed because Aggregate throws on an empty sequence.
 			var ubicacionesRechazadasCombinadas = (ubicacionesRechazadas.Length == 0) ? null : ubicacionesRechazadas.Select(r => string.Format("--{0}", r)).Aggregate((a, b) => a + "," + b);
 
-			var ubicacionPropuesta = contexto.Rf_sga_pkg.GAUBIC_PROPONER(
+			return contexto.Rf_sga_pkg.GAUBIC_PROPONER(
 				empresa.Grupo.Codigo,
 				pale,
 				ubicacionesRechazadasCombinadas,
 				gaalmnom_cod,
 				null
 			);
-			
-			return ubicacionPropuesta;
 		}
 
 		protected virtual void ValidarPale() {

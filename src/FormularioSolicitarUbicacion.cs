@@ -36,10 +36,7 @@ namespace Dalrazo.Sga.CambioUbicacion
                 // If the dialog closes without either button, esUbicacion keeps its default of
                 // false, so only rely on it when the result is OK.
                 DialogResult dr = f_formulario.ShowDialog();
-                if (dr == DialogResult.OK)
-                    esUbicacion = f_formulario.esUbicacion;
-                else
-                    esUbicacion = f_formulario.esUbicacion;
+                esUbicacion = f_formulario.esUbicacion;
                 return dr;
             }
 		}

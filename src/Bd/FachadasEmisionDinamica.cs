@@ -86,9 +86,7 @@ namespace Dalrazo.Sga.CambioUbicacion.Bd
     {
         public static Sentencias.ISentencia InicializacionParametroBd(this IDescriptorTipo p_descriptor, Variable p_parametroBd, ICustomAttributeProvider p_atributos)
         {
-            var l_decorable = new FachadaICustomAttributeProvider(p_atributos);
-            var l_sentencia = p_descriptor.InicializacionParametroBd(p_parametroBd, l_decorable);
-            return l_sentencia;
+            return p_descriptor.InicializacionParametroBd(p_parametroBd, new FachadaICustomAttributeProvider(p_atributos));
         }
     }
 
@@ -98,14 +96,14 @@ namespace Dalrazo.Sga.CambioUbicacion.Bd
         {
             // DbType is set first; Precision and Scale are added after it only when a
             // SizeAttribute is present.
-            var l_sentencia = Sentencia.Asignacion(Expresion.Propiedad((IExpresion)p_parametroBd, "DbType", typeof(IDataParameter)), Expresion.Entero((int)p_dbType));
+            var l_sentencia = Sentencia.Asignacion(Expresion.Propiedad(p_parametroBd, "DbType", typeof(IDataParameter)), Expresion.Entero((int)p_dbType));
             var l_size = p_decorable.ObtenerAtributo<SizeAttribute>();
 
             if (l_size != null)
             {
                 l_sentencia = Sentencia.Luego(
-                    Sentencia.Luego(l_sentencia, Sentencia.Asignacion(Expresion.Propiedad((IExpresion)p_parametroBd, "Precision", typeof(IDbDataParameter)), Expresion.Entero(l_size.NumericPrecision))),
-                    Sentencia.Asignacion(Expresion.Propiedad((IExpresion)p_parametroBd, "Scale", typeof(IDbDataParameter)), Expresion.Entero(l_size.NumericScale)));
+                    Sentencia.Luego(l_sentencia, Sentencia.Asignacion(Expresion.Propiedad(p_parametroBd, "Precision", typeof(IDbDataParameter)), Expresion.Entero(l_size.NumericPrecision))),
+                    Sentencia.Asignacion(Expresion.Propiedad(p_parametroBd, "Scale", typeof(IDbDataParameter)), Expresion.Entero(l_size.NumericScale)));
             }
 
             return l_sentencia;
@@ -209,9 +207,7 @@ namespace Dalrazo.Sga.CambioUbicacion.Bd
 
         public Delegate GenerarDelegado(Type p_tipo)
         {
-            DynamicMethod metodo = Generar();
-            Delegate delegado = metodo.CreateDelegate(p_tipo);
-            return delegado;
+            return Generar().CreateDelegate(p_tipo);
         }
     }
 
@@ -333,11 +329,8 @@ namespace Dalrazo.Sga.CambioUbicacion.Bd
         {
             // An index loop over the live list, so types added during generation are also
             // generated.
-            for(int i=0; i<tipos.Count(); i++)
-            {
-                Tipo l_tipo = tipos[i];
-                l_tipo.Generar();
-            }
+            for(int i=0; i<tipos.Count; i++)
+                tipos[i].Generar();
         }
     }
 

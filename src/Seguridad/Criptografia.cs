@@ -29,9 +29,7 @@ namespace Dalrazo.Sga.CambioUbicacion.Seguridad
             Byte[] bytesHash = Encoding.UTF8.GetBytes(hash);
             Byte[] bytesTexto = Encoding.UTF8.GetBytes(p_texto);
             Byte[] bytesEncriptados = Combinar(bytesTexto, bytesHash, (Byte p_byteTexto, Byte p_byteHash) => (Byte)(p_byteTexto ^ p_byteHash));
-            String encriptado = Convert.ToBase64String(bytesEncriptados);
-
-            return encriptado;
+            return Convert.ToBase64String(bytesEncriptados);
         }
 
         /// <summary>
@@ -47,9 +45,7 @@ namespace Dalrazo.Sga.CambioUbicacion.Seguridad
             Byte[] bytesEncriptados = Convert.FromBase64String(p_encriptado);
             Byte[] bytesHash = Encoding.UTF8.GetBytes(hash);
             Byte[] bytesTexto = Combinar(bytesEncriptados, bytesHash, (Byte p_byteCombinado, Byte p_byteHash) => (Byte)(p_byteCombinado ^ p_byteHash));
-            String texto = Encoding.UTF8.GetString(bytesTexto);
-
-            return texto;
+            return Encoding.UTF8.GetString(bytesTexto);
         }
 
         /// <summary>
@@ -66,9 +62,7 @@ namespace Dalrazo.Sga.CambioUbicacion.Seguridad
             {
                 Byte byteActual = p_bytes[i];
                 Byte byteLlaveActual = p_bytesLlave[i % p_bytesLlave.Length];
-                Byte byteResultante = p_selector(byteActual, byteLlaveActual);
-
-                resultado[i] = byteResultante;
+                resultado[i] = p_selector(byteActual, byteLlaveActual);
             }
 
             return resultado;

@@ -386,7 +386,7 @@ namespace Dalrazo.Windows.Forms
 				{
 					// After the top half of the ellipse is drawn, the path is moved up by about half
 					// its height so the arc lies against the top edge.
-					matriz.Translate(0, -(float)(alto / 2 + 1));
+					matriz.Translate(0, -(alto / 2 + 1));
 					path.Transform(matriz);
 				}
 			}
@@ -406,7 +406,7 @@ namespace Dalrazo.Windows.Forms
 				path.AddArc(x, y, ancho, alto, 180, 180);
 				using (Matrix matriz = new Matrix())
 				{
-					matriz.Translate(0, (float)(alto / 2 + 1));
+					matriz.Translate(0, alto / 2 + 1);
 					path.Transform(matriz);
 				}
 			}

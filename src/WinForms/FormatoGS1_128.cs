@@ -186,7 +186,7 @@ namespace Dalrazo.Sga.CambioUbicacion.WinForms
                     }).ToArray();
                 // One unconvertible field invalidates the whole label, so callers only ever see a
                 // complete set or null.
-                if ((l_identificadores.Any(p_identificador => p_identificador == null))) l_identificadores = null;
+                if (l_identificadores.Any(p_identificador => p_identificador == null)) l_identificadores = null;
                 Trace.WriteLine(string.Format("Etiqueta: {0}, Identificadores: {1}", p_etiqueta, l_identificadores != null ?
                     l_identificadores.Select(p_identificador => string.Format("{0} - {1}", p_identificador.Clave, p_identificador.Valor)).DefaultIfEmpty("").Aggregate((a, b) => a + ", " + b) : null));
                 return l_identificadores;
@@ -207,8 +207,7 @@ namespace Dalrazo.Sga.CambioUbicacion.WinForms
             int l_ano = 2000 + int.Parse(s.Substring(0, 2));
             int l_mes = int.Parse(s.Substring(2, 2));
             int l_dia = int.Parse(s.Substring(4, 2));
-            DateTime l_fecha = new DateTime(l_ano, l_mes, l_dia == 0 ? DateTime.DaysInMonth(l_ano, l_mes) : l_dia);
-            return l_fecha;
+            return new DateTime(l_ano, l_mes, l_dia == 0 ? DateTime.DaysInMonth(l_ano, l_mes) : l_dia);
         }
     }
 
@@ -237,8 +236,7 @@ namespace Dalrazo.Sga.CambioUbicacion.WinForms
     {
         public static IdentificadorAplicacion Obtener(this IdentificadorAplicacion[] p_identificadores, string p_clave)
         {
-            IdentificadorAplicacion l_identificador = p_identificadores.SingleOrDefault(p_identificador => p_identificador.Clave == p_clave);
-            return l_identificador;
+            return p_identificadores.SingleOrDefault(p_identificador => p_identificador.Clave == p_clave);
         }
 
         /// <summary>
@@ -262,11 +260,7 @@ namespace Dalrazo.Sga.CambioUbicacion.WinForms
         {
             IdentificadorAplicacion l_identificador = p_identificadores.SingleOrDefault(p_identificador => p_identificador.Clave == p_clave);
             if (l_identificador == null) return default(T);
-            else
-            {
-                T l_valor = (T)Convert.ChangeType(l_identificador.Valor, typeof(T));
-                return l_valor;
-            }
+            else return (T)Convert.ChangeType(l_identificador.Valor, typeof(T));
         }
 
         /// <summary>

@@ -227,9 +227,7 @@ namespace Dalrazo.Sga.CambioUbicacion.WinForms
 					while (l_siguiente != null && l_siguiente is ITieneSiguiente && (!l_siguiente.Visible || !l_siguiente.Enabled))
 						l_siguiente = ((ITieneSiguiente)l_siguiente).Siguiente;
 					if (l_siguiente != null)
-					{
-						bool _ = l_siguiente.Focus();
-					}
+						l_siguiente.Focus();
 					// Returns early, so no repaint happens for Enter.
 					return;
 				default:

@@ -106,10 +106,8 @@ namespace Dalrazo.Sga.CambioUbicacion.WinForms.Efectos
             double min = Math.Min(Math.Min(r, g), b);
             
             double hue = 0;
-            double lightness = 0;
+            double lightness = (max + min) / 2.0;
             double saturation = 0;
-
-            lightness = (max + min) / 2.0;
 
             if (max == min)
             {

@@ -26,7 +26,7 @@ namespace Dalrazo.Sga.CambioUbicacion.WinForms.Efectos
             {
                 using (GraphicsPath rutaTexto = new GraphicsPath())
                 {
-                    rutaTexto.AddString(texto, (fuente.FontFamily), (Int32)fuente.Style, fuente.Size * 1.33f, limites, formato);
+                    rutaTexto.AddString(texto, fuente.FontFamily, (Int32)fuente.Style, fuente.Size * 1.33f, limites, formato);
 
                     using (Graphics grafico = Graphics.FromImage(imagen))
                     {

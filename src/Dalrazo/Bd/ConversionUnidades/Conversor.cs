@@ -94,7 +94,7 @@ namespace Dalrazo.Bd.ConversionUnidades
 				if (this.gaunitip_ori == this.gaunitip_des) return p_cantidadVisual;
 				// The conversion is evaluated at the moment of the call. If a factor's validity
 				// date falls between two calls, the same quantity can convert differently.
-				decimal? cantidad =
+				return
 					Global.GAUNITIP_C_CONVER_GAART(
 						p_transaccion: this.transaccion,
 						p_empgrupo_cod: this.empgrupo_cod,
@@ -103,8 +103,6 @@ namespace Dalrazo.Bd.ConversionUnidades
 						p_gaunitip_des: this.gaunitip_des,
 						p_cantidad: p_cantidadVisual,
 						p_gaunitip_ori: this.gaunitip_ori);
-
-				return cantidad;
 			}
 
 			/// <summary>
@@ -115,7 +113,7 @@ namespace Dalrazo.Bd.ConversionUnidades
 			public decimal? ConvertirAVisual(decimal? p_cantidad)
 			{
 				if (this.gaunitip_ori == this.gaunitip_des) return p_cantidad;
-				decimal? cantidad =
+				return
 					Global.GAUNITIP_C_CONVER_GAART(
 						p_transaccion: this.transaccion,
 						p_empgrupo_cod: this.empgrupo_cod,
@@ -124,8 +122,6 @@ namespace Dalrazo.Bd.ConversionUnidades
 						p_gaunitip_des: this.gaunitip_ori,
 						p_cantidad: p_cantidad,
 						p_gaunitip_ori: this.gaunitip_des);
-
-				return cantidad;
 			}
 			#endregion
 		}
@@ -189,7 +185,7 @@ namespace Dalrazo.Bd.ConversionUnidades
 				// Unlike the string-code overloads, this method has no guard for a null or empty
 				// code. Such a code reaches the database conversion.
 				if (gaunitip_cod_org == gaunitip_cod_vis) return p_cantidad;
-				decimal? cantidad =
+				return
 						Global.GAUNITIP_C_CONVER_GAART(
 							p_transaccion: this.transaccion,
 							p_empgrupo_cod: this.empgrupo_cod,
@@ -198,8 +194,6 @@ namespace Dalrazo.Bd.ConversionUnidades
 							p_gaunitip_des: gaunitip_cod_org,
 							p_cantidad: p_cantidad,
 							p_gaunitip_ori: gaunitip_cod_vis);
-
-				return cantidad;
 			}
 
 			/// <summary>
@@ -227,7 +221,7 @@ namespace Dalrazo.Bd.ConversionUnidades
 				// When either code is null or empty, nothing can be converted. The quantity is
 				// returned as given instead of calling the database.
 				if (p_gaunitip_cod == gaunitip_cod_vis || string.IsNullOrEmpty(p_gaunitip_cod) || string.IsNullOrEmpty(gaunitip_cod_vis)) return p_cantidadVisual;
-				decimal? cantidad =
+				return
 					Global.GAUNITIP_C_CONVER_GAART(
 						p_transaccion: this.transaccion,
 						p_empgrupo_cod: this.empgrupo_cod,
@@ -236,8 +230,6 @@ namespace Dalrazo.Bd.ConversionUnidades
 						p_gaunitip_des: gaunitip_cod_vis,
 						p_cantidad: p_cantidadVisual,
 						p_gaunitip_ori: p_gaunitip_cod);
-
-				return cantidad;
 			}
 
 			/// <summary>
@@ -265,7 +257,7 @@ namespace Dalrazo.Bd.ConversionUnidades
 				// The same null/empty fallback applies, so an article without units passes
 				// quantities through unconverted.
 				if (p_gaunitip_cod == gaunitip_cod_vis || string.IsNullOrEmpty(p_gaunitip_cod) || string.IsNullOrEmpty(gaunitip_cod_vis)) return p_cantidad;
-				decimal? cantidad =
+				return
 					Global.GAUNITIP_C_CONVER_GAART(
 						p_transaccion: this.transaccion,
 						p_empgrupo_cod: this.empgrupo_cod,
@@ -274,8 +266,6 @@ namespace Dalrazo.Bd.ConversionUnidades
 						p_gaunitip_des: p_gaunitip_cod,
 						p_cantidad: p_cantidad,
 						p_gaunitip_ori: gaunitip_cod_vis);
-
-				return cantidad;
 			}
 			#endregion
 		}
