@@ -61,7 +61,7 @@ namespace Dalrazo.Sga.CambioUbicacion.Email
         public String[] DestinatariosOcultos { get; set; }
 
         /// <summary>
-        /// El (car√°cter) de "asunto" del mensaje a enviar.
+        /// El (carácter) de "asunto" del mensaje a enviar.
         /// </summary>
         public String Asunto { get; set; }
 
@@ -76,7 +76,7 @@ namespace Dalrazo.Sga.CambioUbicacion.Email
         public String Texto { get; set; }
 
         /// <summary>
-        /// El modo de notificaci√≥n de entrega a utilizar por parte del mensaje.
+        /// El modo de notificación de entrega a utilizar por parte del mensaje.
         /// Por defecto es <see cref="NotificacionEntrega.EntregaFallida"/>.
         /// </summary>
         public NotificacionEntrega Notificacion { get; set; }
@@ -87,14 +87,14 @@ namespace Dalrazo.Sga.CambioUbicacion.Email
         public PrioridadMensaje Prioridad { get; set; }
 
         /// <summary>
-        /// Crea una nueva instancia de <see cref="Mensaje {"/> para ser enviado a traves de un
+        /// Crea una nueva instancia de <see cref="Mensaje"/> para ser enviado a traves de un
         /// servidor de protocolo SMTP alojado en el host localhost. Existe la posibilidad
         /// de que falle al no disponer de un programa MTA ejecutandose en el host <c>localhost</c>.
         /// </summary>
         public Mensaje() : this(null, null, "localhost", 25) { }
 
         /// <summary>
-        /// Crea una nueva instancia de <see cref="Mensaje {"/> para ser enviado a traves de un
+        /// Crea una nueva instancia de <see cref="Mensaje"/> para ser enviado a traves de un
         /// servidor de protocolo SMTP.
         /// </summary>
         /// <param name="p_usuario">El usuario que debe identificar el mensaje al realizar
@@ -109,7 +109,7 @@ namespace Dalrazo.Sga.CambioUbicacion.Email
         public Mensaje(string p_usuario, string p_password, string p_host, Int32 p_puerto) : this(p_usuario, p_password, p_host, p_puerto, false) { }
 
         /// <summary>
-        /// Crea una nueva instancia de <see cref="Mensaje {"/> para ser enviado a traves de un
+        /// Crea una nueva instancia de <see cref="Mensaje"/> para ser enviado a traves de un
         /// servidor de protocolo SMTP.
         /// </summary>
         /// <param name="p_usuario">El usuario que debe identificar el mensaje al realizar
@@ -126,7 +126,7 @@ namespace Dalrazo.Sga.CambioUbicacion.Email
         public Mensaje(string p_usuario, string p_password, string p_host, Int32 p_puerto, bool p_ssl) : this(p_usuario, p_password, p_host, p_puerto, p_ssl, null) { }
 
         /// <summary>
-        /// Crea una nueva instancia de <see cref="Mensaje {"/> para ser enviado a traves de un
+        /// Crea una nueva instancia de <see cref="Mensaje"/> para ser enviado a traves de un
         /// servidor de protocolo SMTP.
         /// </summary>
         /// <param name="p_usuario">El usuario que debe identificar el mensaje al realizar
@@ -160,7 +160,7 @@ namespace Dalrazo.Sga.CambioUbicacion.Email
         }
 
         /// <summary>
-        /// Env√≠a el mensaje a seg√∫n su configuraci√≥n.
+        /// Envía el mensaje a según su configuración.
         /// </summary>
         public void Enviar() {
             using (MailMessage l_mensaje = new MailMessage()) {

@@ -40,7 +40,7 @@ namespace Dalrazo.Sga.CambioUbicacion.Email {
         public String[] DestinatariosOcultos { get; set; }
 
         /// <summary>
-        /// El (car√°cter) de "asunto" del mensaje a enviar.
+        /// El (carácter) de "asunto" del mensaje a enviar.
         /// </summary>
         public String Asunto { get; set; }
 
@@ -55,7 +55,7 @@ namespace Dalrazo.Sga.CambioUbicacion.Email {
         public String Texto { get; set; }
 
         /// <summary>
-        /// El modo de notificaci√≥n de entrega a utilizar por parte del mensaje.
+        /// El modo de notificación de entrega a utilizar por parte del mensaje.
         /// Por defecto es <see cref="NotificacionEntrega.EntregaFallida"/>.
         /// </summary>
         public NotificacionEntrega Notificacion { get; set; }
@@ -80,7 +80,7 @@ namespace Dalrazo.Sga.CambioUbicacion.Email {
         }
 
         /// <summary>
-        /// Envia el mensaje a seg√∫n su configuraci√≥n.
+        /// Envia el mensaje a según su configuración.
         /// </summary>
         public void Enviar() {
             using (MailMessage l_mensaje = new MailMessage()) {
